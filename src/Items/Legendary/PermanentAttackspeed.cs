@@ -1,0 +1,53 @@
+using RoR2;
+using UnityEngine.Networking;
+using UnityEngine;
+using BepInEx.Configuration;
+using static R2API.RecalculateStatsAPI;
+using R2API;
+using VoidItemAPI;
+
+namespace ChaoticItemsMod.Items.Legendary
+{
+    public class PermanentAttackSpeed : ItemBase
+    {
+        public string ItemName = "Heroin Mk.2";
+        public string ItemDesc = "On Kill, permanently boosts Attack Speed by +0.25% (+0.10% per stack)";
+        public string ItemPickup = "Gain a permanent attack speed boost on kill";
+        public string ItemLore = "there is no lore, what did you expect?";
+        public ItemDef Item;
+        public Sprite ItemSprite;
+        public GameObject ItemModel;
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+
+
+        /// <summary>
+        /// The original death handling runs first, so the bonus applies after the kill has been
+        /// processed.
+        /// </summary>
+        public void GiveAttackSpeed(On.RoR2.GlobalEventManager.orig_OnCharacterDeath orig, GlobalEventManager self, DamageReport DamageReport)
+        {
+            orig.Invoke(self, DamageReport);
+            GameObject attackerobject = DamageReport.attacker;
+            CharacterBody attacker = DamageReport.attackerBody;
+            // Deaths without an attacker body, such as environmental kills, grant nothing.
+            if (!attackerobject || !attacker)
+            {
+                return;
+            }
+            if (attacker.inventory && attacker.inventory.GetItemCount(Item.itemIndex) > 0)
+            {
+                // 0.025 for the first stack plus 0.01 for each extra stack. Three stacks add 0.045
+                // per kill. The value is written directly to attackSpeed.
+                attacker.attackSpeed= attacker.attackSpeed + (0.025f + (((attacker.inventory.GetItemCount(Item.itemIndex))-1) * 0.01f));
+            }
+        }
+
+        public void AddTokens()
+        {
+            LanguageAPI.Add("ITEM_PERMANENTATTACKSPEED_NAME", ItemName);
+            LanguageAPI.Add("ITEM_PERMANENTATTACKSPEED_DESC", ItemDesc);
+            LanguageAPI.Add("ITEM_PERMANENTATTACKSPEED_PICKUP", ItemPickup);
+            LanguageAPI.Add("ITEM_PERMANENTATTACKSPEED_LORE", ItemLore);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ChaoticItemsMod
+{
+    public abstract class TierBase
+    {
+        public abstract void Init();
+    }
+}
