@@ -50,8 +50,13 @@ namespace ChaoticItemsMod
             var tiers = from t in tierTypes
                         select (TierBase)Activator.CreateInstance(t);
 
-            // Items are initialised before tiers. VoidFocus and VoidPauldron read VoidLunar.tier
-            // during their Init, so that value depends on the tier's Init having already run.
+            // Tiers are initialised before items. VoidFocus, VoidPauldron and VoidEulogy read
+            // VoidLunar.tier during their Init, so the tier's Init has to have run already.
+            foreach (var tier in tiers)
+            {
+                tier.Init();
+            }
+
             foreach (var item in items)
             {
                 item.Init();
@@ -60,11 +65,6 @@ namespace ChaoticItemsMod
             foreach (var buff in buffs)
             {
                 buff.Init();
-            }
-
-            foreach (var tier in tiers)
-            {
-                tier.Init();
             }
 
             // The hook reads the static ItemDefs, so it is added only after every item Init has

@@ -19,6 +19,30 @@ namespace ChaoticItemsMod.Items.Legendary
         public GameObject ItemModel;
         public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
 
+        public override void Init()
+        {
+            Item = ScriptableObject.CreateInstance<ItemDef>();
+            ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
+            ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
+            (Item as UnityEngine.Object).name = ("ITEM_PERMANENTATTACKSPEED_NAME");
+            Item.nameToken = ("ITEM_PERMANENTATTACKSPEED_NAME");
+            Item.descriptionToken = ("ITEM_PERMANENTATTACKSPEED_DESC");
+            Item.pickupToken = ("ITEM_PERMANENTATTACKSPEED_PICKUP");
+            Item.loreToken = ("ITEM_PERMANENTATTACKSPEED_LORE");
+            Item.pickupIconSprite = ItemSprite;
+            Item.pickupModelPrefab = ItemModel;
+            Item.hidden = false;
+            Item.deprecatedTier = ItemTier.Tier3;
+            Item.canRemove = true;
+            Item.tags = new ItemTag[]
+            {
+                ItemTag.Damage,
+                ItemTag.OnKillEffect
+            };
+            AddTokens();
+            R2API.ItemAPI.Add(new CustomItem(Item, ItemDisplay));
+            On.RoR2.GlobalEventManager.OnCharacterDeath += GiveAttackSpeed;
+        }
 
         /// <summary>
         /// The original death handling runs first, so the bonus applies after the kill has been

@@ -7,7 +7,6 @@ using UnityEngine.Networking;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement;
 using UnityEngine.ResourceManagement.ResourceLocations;
-using Assets.Scripts.Utility;
 using RoR2.CharacterAI;
 using RoR2.Skills;
 using UnityEngine;

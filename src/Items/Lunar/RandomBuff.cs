@@ -30,6 +30,32 @@ namespace ChaoticItemsMod.Items.Lunar
         /// </summary>
         private static System.Random rand = new System.Random();
 
+        public override void Init()
+        {
+            Item = ScriptableObject.CreateInstance<ItemDef>();
+
+            ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
+            ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
+
+            Item.name = "ITEM_RANDOMBUFF_NAME";
+            Item.nameToken = "ITEM_RANDOMBUFF_NAME";
+            Item.descriptionToken = "ITEM_RANDOMBUFF_DESC";
+            Item.pickupToken = "ITEM_RANDOMBUFF_PICKUP";
+            Item.loreToken = "ITEM_RANDOMBUFF_LORE";
+            Item.pickupIconSprite = ItemSprite;
+            Item.pickupModelPrefab = ItemModel;
+            Item.hidden = false;
+            Item.deprecatedTier = ItemTier.Lunar;
+            Item.tags = new ItemTag[] { ItemTag.Utility, ItemTag.OnKillEffect };
+            Item.canRemove = true;
+
+            ItemAPI.Add(new CustomItem(Item, ItemDisplay));
+
+            AddTokens();
+
+            On.RoR2.GlobalEventManager.OnCharacterDeath += ApplyRandomBuff;
+        }
+
         /// <summary>
         /// This wraps GlobalEventManager.OnCharacterDeath. orig runs first, so the normal death
         /// handling happens whatever this item does.

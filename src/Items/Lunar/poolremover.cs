@@ -72,11 +72,11 @@ namespace ChaoticItemsMod.Items.Lunar
                 // stages again on each inventory change.
                 if (self.inventory && !(self.inventory.GetItemCount(Item.itemIndex) > 0))
                 {
-                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, Stage.SirensCall, "");
-                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, Stage.WetlandAspect, "");
-                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, Stage.ScorchedAcres, "");
+                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.SirensCall, "");
+                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.WetlandAspect, "");
+                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.ScorchedAcres, "");
                     // The custom stage is picked by its scene name.
-                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, Stage.Custom, "ancientLoft");
+                    DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.Custom, "ancientLoft");
                 }
                 // The original inventory handling runs after the spawn pool changes.
                 orig.Invoke(self);
