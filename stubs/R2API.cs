@@ -89,7 +89,7 @@ namespace R2API
                 public const string CleansingPool = "iscShrineCleanse";
             }
 
-            public static void AddNewInteractableToStage(DirectorCard directorCard, InteractableCategory interactableCategory, Stage stage, string customStageName = "")
+            public static void AddNewInteractableToStage(DirectorCard directorCard, InteractableCategory interactableCategory, Stage stage, string customStageName)
             {
                 var key = (stage == Stage.Custom ? customStageName : stage.ToString(), interactableCategory);
                 if (!stageInteractables.TryGetValue(key, out var cards)) stageInteractables[key] = cards = new List<DirectorCard>();

@@ -95,7 +95,7 @@ namespace RoR2
 
         public void GiveItem(ItemDef itemDef, int count = 1) => GiveItem(itemDef.itemIndex, count);
 
-        public void RemoveItem(ItemIndex itemIndex, int count = 1)
+        public void RemoveItem(ItemIndex itemIndex, int count)
         {
             count = Math.Min(count, GetItemCount(itemIndex));
             if (count <= 0) return;
@@ -103,7 +103,7 @@ namespace RoR2
             onInventoryChanged?.Invoke();
         }
 
-        public void RemoveItem(ItemDef itemDef, int count = 1) => RemoveItem(itemDef.itemIndex, count);
+        public void RemoveItem(ItemDef itemDef, int count) => RemoveItem(itemDef.itemIndex, count);
 
         /// <summary>All stacks of each tier become stacks of one item of that tier, picked at random.</summary>
         public void ShrineRestackInventory(Xoroshiro128Plus rng)
@@ -232,7 +232,7 @@ namespace RoR2
             if (self.body.master) self.body.master.OnBodyDeath(self.body);
         })(this, damageInfo);
 
-        public float Heal(float amount, ProcChainMask procChainMask, bool nonRegen = true)
+        public float Heal(float amount, ProcChainMask procChainMask, bool nonRegen)
         {
             float before = health;
             health = Math.Min(health + amount, fullHealth);
@@ -294,7 +294,7 @@ namespace RoR2
 
         public readonly List<DotStack> dotStackList = new List<DotStack>();
 
-        public static void InflictDot(GameObject victimObject, GameObject attackerObject, DotIndex dotIndex, float duration = 8f, float damageMultiplier = 1f)
+        public static void InflictDot(GameObject victimObject, GameObject attackerObject, DotIndex dotIndex, float duration, float damageMultiplier)
         {
             var controller = victimObject.GetComponent<DotController>() ?? victimObject.AddComponent<DotController>();
             controller.dotStackList.Add(new DotStack { dotIndex = dotIndex, attackerObject = attackerObject, timer = duration });
@@ -339,7 +339,7 @@ namespace RoR2
         }
 
         /// <summary>The item's stacks over every master; requiresAlive counts only masters with a living body.</summary>
-        public static int GetItemCountGlobal(ItemIndex itemIndex, bool requiresAlive, bool requiresConnected = true) =>
+        public static int GetItemCountGlobal(ItemIndex itemIndex, bool requiresAlive, bool requiresConnected) =>
             CharacterMaster.instancesList.Where(master => !requiresAlive || (master.GetBody() && master.GetBody().healthComponent.alive)).Sum(master => master.inventory.GetItemCount(itemIndex));
     }
 
