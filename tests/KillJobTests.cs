@@ -86,11 +86,11 @@ namespace ChaoticItemsMod.Tests
             Assert.NotSame(body, revived);
             Assert.True(revived.healthComponent.alive);
             Assert.Equal(new Vector3(1, 2, 3), revived.transform.position);
-            Assert.Equal(new[] { 3f }, Timers(body, RoR2Content.Buffs.Immune));
+            Assert.Equal(new[] { 3f }, Timers(revived, RoR2Content.Buffs.Immune));
             Assert.All(revived.gameObject.GetComponents<EntityStateMachine>(), machine => Assert.Equal(machine.mainStateType, machine.initialStateType));
             Assert.Equal((Item("LUNARREVIVE"), Item("SPENTLUNARREVIVE"), CharacterMasterNotificationQueue.TransformationType.Default),
                 master.GetComponent<CharacterMasterNotificationQueue>().itemTransformations.Single());
-            Assert.Equal(1, master.inventory.GetItemCount(Item("LUNARREVIVE")));
+            Assert.Equal((1, 1), (master.inventory.GetItemCount(Item("LUNARREVIVE")), master.inventory.GetItemCount(Item("SPENTLUNARREVIVE"))));
             var tier1 = new[] { master.inventory.GetItemCount(Item("JUMPHEIGHT")), master.inventory.GetItemCount(Item("ATTACKSPEEDONKILL")) };
             Assert.Equal(3, tier1.Sum());
             Assert.Contains(0, tier1);
@@ -99,7 +99,7 @@ namespace ChaoticItemsMod.Tests
             TeleportHelper.groundNodes.Add(new Vector3(10, 0, 0));
             Kill(revived, null);
             Assert.Equal(new Vector3(10, 0, 0), master.GetBody().transform.position);
-            Assert.Equal(0, master.inventory.GetItemCount(Item("LUNARREVIVE")));
+            Assert.Equal((0, 2), (master.inventory.GetItemCount(Item("LUNARREVIVE")), master.inventory.GetItemCount(Item("SPENTLUNARREVIVE"))));
 
             var last = master.GetBody();
             Kill(last, null);

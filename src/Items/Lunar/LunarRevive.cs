@@ -66,6 +66,7 @@ namespace ChaoticItemsMod.Items.Lunar
                 {
                     // Only one stack is used per death, so N stacks give N revives.
                     inventory.RemoveItem(Item, 1);
+                    inventory.GiveItem(Items.NoTier.SpentLunarRevive.Item, 1);
                     // Shows a transform notification from this item to the spent item.
                     CharacterMasterNotificationQueue.PushItemTransformNotification(self, Item.itemIndex, Items.NoTier.SpentLunarRevive.Item.itemIndex, CharacterMasterNotificationQueue.TransformationType.Default);
                     Vector3 position = self.deathFootPosition;
@@ -80,7 +81,7 @@ namespace ChaoticItemsMod.Items.Lunar
                     // Respawns facing a random yaw between 0 and 360 degrees.
                     self.Respawn(position, Quaternion.Euler(0f, UnityEngine.Random.Range(0f, 360f), 0f));
                     // Immunity lasts 3 seconds.
-                    CharacterBody.AddTimedBuff(RoR2.RoR2Content.Buffs.Immune, 3);
+                    self.GetBody().AddTimedBuff(RoR2.RoR2Content.Buffs.Immune, 3);
                     original = LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/HippoRezEffect");
                     if (self.bodyInstanceObject)
                     {
