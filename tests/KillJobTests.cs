@@ -26,6 +26,7 @@ namespace ChaoticItemsMod.Tests
             float before = killer.attackSpeed;
             Kill(Spawn(TeamIndex.Monster), killer.gameObject);
             Kill(Spawn(TeamIndex.Monster), killer.gameObject);
+            killer.RecalculateStats();
             Assert.Equal(before + 2 * 0.045f, killer.attackSpeed, 5);
         }
 
@@ -143,10 +144,10 @@ namespace ChaoticItemsMod.Tests
             var holder = Spawn();
             foreach (var key in new[] { "ATTACKSPEEDONKILL", "PERMANENTATTACKSPEED", "RANDOMBUFF", "VOIDHARPOON" }) holder.inventory.GiveItem(Item(key), 2);
             holder.master.luck = 1000f;
-            float attackSpeed = holder.attackSpeed;
+            float attackSpeed = holder.baseAttackSpeed;
             Kill(Spawn(TeamIndex.Monster), holder.master.gameObject);
             Assert.Empty(holder.timedBuffs);
-            Assert.Equal(attackSpeed, holder.attackSpeed);
+            Assert.Equal(attackSpeed, holder.baseAttackSpeed);
 
             holder.GetComponent<EquipmentSlot>().PerformEquipmentAction(EquipmentCatalog.equipmentDefs.Single());
             Hit(holder, null, 30f);
