@@ -67,6 +67,7 @@ namespace ChaoticItemsMod.Tests
             Assert.Equal(body.baseDamage * 2.5f, body.damage, 5);
             Assert.Equal(body.baseMaxHealth * 2.5f, body.maxHealth, 5);
             Assert.Equal(body.baseRegen * 2.5f, body.regen, 5);
+            Assert.Equal((body.baseAttackSpeed * 2.5f, 2.5f), (body.attackSpeed, body.moveSpeed));
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace ChaoticItemsMod.Buffs
                 args.damageMultAdd += Boost;
                 args.shieldMultAdd += Boost;
                 args.healthMultAdd += Boost;
-                args.attackSpeedMultAdd += Boost;
+                args.moveSpeedMultAdd += Boost;
 
                 
 
