@@ -1,5 +1,4 @@
 using System.Linq;
-using R2API;
 using RoR2;
 using UnityEngine;
 using Xunit;
@@ -27,7 +26,6 @@ namespace ChaoticItemsMod.Tests
         {
             Assert.NotNull(Plugin);
             CharacterMaster.instancesList.Clear();
-            DirectorAPI.stageInteractables.Clear();
             TeleportHelper.groundNodes.Clear();
             TeleporterInteraction.instance = null;
         }

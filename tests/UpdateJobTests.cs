@@ -123,13 +123,17 @@ namespace ChaoticItemsMod.Tests
         public void CleansedCleanerHolderRemovesThePoolEverywhereAndOthersAddItToFourStages()
         {
             var stages = new[] { "SirensCall", "WetlandAspect", "ScorchedAcres", "ancientLoft" };
-            SpawnWith("JUMPHEIGHT", 1);
-            Assert.Equal(stages.OrderBy(stage => stage), DirectorAPI.stageInteractables.Where(stage => stage.Value.Any(card => card.spawnCard.name == "iscShrineCleanse"))
+            var other = SpawnWith("JUMPHEIGHT", 1);
+            other.inventory.GiveItem(Item("JUMPHEIGHT"), 1);
+            Assert.Equal(stages.OrderBy(stage => stage), DirectorAPI.stageInteractables.Where(stage => stage.Value.Count(card => card.spawnCard.name == "iscShrineCleanse") == 1)
                 .Select(stage => stage.Key.stage).OrderBy(stage => stage));
             Assert.All(DirectorAPI.stageInteractables.Keys, key => Assert.Equal(DirectorAPI.InteractableCategory.Shrines, key.category));
 
-            SpawnWith("POOLREMOVER", 2);
+            var holder = SpawnWith("POOLREMOVER", 2);
+            other.inventory.GiveItem(Item("JUMPHEIGHT"), 1);
             Assert.All(DirectorAPI.stageInteractables.Values, Assert.Empty);
+            holder.inventory.RemoveItem(Item("POOLREMOVER"), 2);
+            Assert.All(DirectorAPI.stageInteractables.Values, cards => Assert.Single(cards));
         }
 
         [Fact]

@@ -60,18 +60,23 @@ namespace ChaoticItemsMod.Items.Lunar
             };
             R2API.ItemAPI.Add(new CustomItem(Item, ItemDisplay));
             AddTokens();
+            // Null until the first change, then whether the card was last added (true) or the pool
+            // removed (false), so each is done once per change of state.
+            bool? pooladded = null;
             // This runs on every inventory change of any body, not only the holder's.
             On.RoR2.CharacterBody.OnInventoryChanged += delegate (On.RoR2.CharacterBody.orig_OnInventoryChanged orig, CharacterBody self)
             {
-                if (self.inventory && self.inventory.GetItemCount(Item.itemIndex) > 0)
+                if (self.inventory && self.inventory.GetItemCount(Item.itemIndex) > 0 && pooladded != false)
                 {
                     // A single body holding the item removes the pool everywhere.
                     DirectorAPI.Helpers.RemoveExistingInteractable(DirectorAPI.Helpers.InteractableNames.CleansingPool);
+                    pooladded = false;
                 }
-                // Every body with an inventory and no stack adds the card to the four listed
-                // stages again on each inventory change.
-                if (self.inventory && !(self.inventory.GetItemCount(Item.itemIndex) > 0))
+                // A body with an inventory adds the card to the four listed stages when nobody
+                // holds the item and the card isn't there yet.
+                if (self.inventory && pooladded != true && Util.GetItemCountGlobal(Item.itemIndex, false, false) == 0)
                 {
+                    pooladded = true;
                     DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.SirensCall, "");
                     DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.WetlandAspect, "");
                     DirectorAPI.Helpers.AddNewInteractableToStage(poolcard, InteractableCategory.Shrines, DirectorAPI.Stage.ScorchedAcres, "");
