@@ -77,9 +77,12 @@ namespace ChaoticItemsMod.Tests
             var drone = SpawnDrone(owner);
             var stranger = Spawn();
             stranger.bodyFlags = CharacterBody.BodyFlags.Mechanical;
+            var masterless = new GameObject("Body").AddComponent<CharacterBody>();
+            masterless.bodyFlags = CharacterBody.BodyFlags.Mechanical;
             drone.healthComponent.health = 10f;
             Step(drone, 2);
             Step(stranger, 2);
+            Step(masterless, 2);
             Assert.Equal((3, 0), (drone.inventory.GetItemCount(Item("DRONEREGENHP")), stranger.inventory.GetItemCount(Item("DRONEREGENHP"))));
             Assert.Equal(13.5f, drone.healthComponent.health, 4);
             Step(drone, 40);

@@ -54,7 +54,7 @@ namespace ChaoticItemsMod.Items.Uncommon
         public void SyncDroneItems(On.RoR2.CharacterBody.orig_FixedUpdate orig, CharacterBody self)
         {
             orig(self);
-            if (self.bodyFlags.HasFlag(CharacterBody.BodyFlags.Mechanical) && self.master.minionOwnership.ownerMaster)
+            if (self.bodyFlags.HasFlag(CharacterBody.BodyFlags.Mechanical) && self.master && self.master.minionOwnership.ownerMaster)
             {
                 int currentcount = self.inventory.GetItemCount(Items.NoTier.DroneRegenHp.Item.itemIndex);
                 int desiredcount = self.master.minionOwnership.ownerMaster.inventory.GetItemCount(Item.itemIndex);

@@ -55,8 +55,7 @@ namespace ChaoticItemsMod.Items.Void
         public void SyncDroneItems(On.RoR2.CharacterBody.orig_FixedUpdate orig, CharacterBody self)
         {
             orig(self);
-            // The condition reads self.master without checking it first.
-            if (self.bodyFlags.HasFlag(CharacterBody.BodyFlags.Mechanical) && self.master.minionOwnership.ownerMaster)
+            if (self.bodyFlags.HasFlag(CharacterBody.BodyFlags.Mechanical) && self.master && self.master.minionOwnership.ownerMaster)
             {
                 int currentcount = self.inventory.GetItemCount(Items.NoTier.DroneDamageController.Item.itemIndex);
                 int desiredcount = self.master.minionOwnership.ownerMaster.inventory.GetItemCount(Item.itemIndex);
