@@ -50,8 +50,8 @@ namespace ChaoticItemsMod.Tests
             Assert.Equal((1f, 1f), (body.damage, body.moveSpeed));
             body.AddTimedBuff(RoR2Content.Buffs.Cloak, 1f);
             body.RecalculateStats();
-            Assert.Equal(5f, body.damage, 5);
-            Assert.Equal(2.4f, body.moveSpeed, 5);
+            Assert.Equal(3f, body.damage, 5);
+            Assert.Equal(1.4f, body.moveSpeed, 5);
         }
 
         [Fact]

@@ -54,8 +54,8 @@ namespace ChaoticItemsMod.Items.Void
         }
 
         /// <summary>
-        /// Applies only while cloaked and holding at least one stack. The damage bonus added is 2
-        /// plus 1 per stack, so 1 stack adds +3 and 2 stacks add +4. Speed always gains +1.4.
+        /// Applies only while cloaked and holding at least one stack. The damage bonus added is 1
+        /// per stack, so 1 stack adds +1 (+100%) and 2 stacks add +2. Speed always gains +0.4.
         /// </summary>
         public void BuffCloak(CharacterBody body, StatHookEventArgs args)
         {
@@ -64,9 +64,9 @@ namespace ChaoticItemsMod.Items.Void
                 if (body.inventory && body.inventory.GetItemCount(Item) > 0)
                 {
                     int count = body.inventory.GetItemCount(Item);
-                    float damagebonus = 2f + (1f * count);
+                    float damagebonus = 1f * count;
                     args.damageMultAdd += damagebonus;
-                    args.moveSpeedMultAdd += 1.4f;
+                    args.moveSpeedMultAdd += 0.4f;
                 }
             }
         }
