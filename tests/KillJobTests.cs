@@ -131,6 +131,9 @@ namespace ChaoticItemsMod.Tests
 
             Hit(holder, attacker.gameObject, 30f);
             Assert.Equal((100f, 70f), (holder.healthComponent.health, attacker.healthComponent.health));
+            attacker.AddTimedBuff(Buff("Guarded"), 0.2f, 1);
+            Hit(holder, attacker.gameObject, 30f);
+            Assert.Equal((100f, 40f), (holder.healthComponent.health, attacker.healthComponent.health));
 
             var other = ScriptableObject.CreateInstance<EquipmentDef>();
             var user = Spawn();

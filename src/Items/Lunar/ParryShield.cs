@@ -102,9 +102,12 @@ namespace ChaoticItemsMod.Items.Lunar
             {                
                 if (self.body && self.body.HasBuff(ChaoticItemsMod.Buffs.ParryBuff.Buff)) 
                 {
-                    // The same DamageInfo is passed to the attacker, so it takes identical values.
-                    // This happens before rejected is set on it.
-                    info.attacker.GetComponent<CharacterBody>().healthComponent.TakeDamage(info);
+                    // The same DamageInfo is passed to the attacker, so it takes identical values,
+                    // but with no attacker named, so the reflected hit is never parried back. This
+                    // happens before rejected is set on it.
+                    HealthComponent attackerHealth = info.attacker.GetComponent<CharacterBody>().healthComponent;
+                    info.attacker = null;
+                    attackerHealth.TakeDamage(info);
                     info.rejected = true;
                 }
             }
