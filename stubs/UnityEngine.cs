@@ -162,6 +162,13 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
 namespace UnityEngine.ResourceManagement.ResourceLocations { internal class Unused { } }
 
-namespace UnityEngine.Networking { internal class Unused { } }
+namespace UnityEngine.Networking
+{
+    public static class NetworkServer
+    {
+        /// <summary>True on the host, as in a single-player game; false plays a client.</summary>
+        public static bool active = true;
+    }
+}
 
 namespace UnityEngine.SceneManagement { internal class Unused { } }

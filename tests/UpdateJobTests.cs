@@ -3,6 +3,7 @@ using System.Linq;
 using R2API;
 using RoR2;
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 
 namespace ChaoticItemsMod.Tests
@@ -109,6 +110,10 @@ namespace ChaoticItemsMod.Tests
             var near = Spawn(TeamIndex.Monster, new Vector3(2.9f, 0, 0));
             var far = Spawn(TeamIndex.Monster, new Vector3(3.1f, 0, 0));
             var ally = Spawn(TeamIndex.Player, new Vector3(1f, 0, 0));
+            NetworkServer.active = false;
+            holder.Update();
+            NetworkServer.active = true;
+            Assert.Equal(100f, near.healthComponent.health);
             holder.Update();
             holder.Update();
             Assert.Equal((99f, 100f, 100f), (near.healthComponent.health, far.healthComponent.health, ally.healthComponent.health));

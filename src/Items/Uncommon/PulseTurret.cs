@@ -59,9 +59,9 @@ namespace ChaoticItemsMod.Items.Uncommon
         public void Shock(On.RoR2.CharacterBody.orig_Update orig, RoR2.CharacterBody self)
         {
             // The original update runs first, so the body's own per-frame work happens before the
-            // pulse check.
+            // pulse check. Only the server fires pulses and holds the timer buff.
             orig.Invoke(self);
-            if (!self.inventory)
+            if (!NetworkServer.active || !self.inventory)
             {
                 return;
             }
@@ -85,12 +85,12 @@ namespace ChaoticItemsMod.Items.Uncommon
                     Strike.teamIndex = self.teamComponent.teamIndex;
                     Strike.Fire();
                     // The effect scale repeats the blast radius formula so the visual matches the
-                    // hit area. With transmit false it is spawned only on this machine.
+                    // hit area. With transmit true the server sends it to the clients too.
                     EffectManager.SpawnEffect(ShockZoneMainState.shockEffectPrefab, new EffectData
                     {
                         origin = self.transform.position,
                         scale = 2f * (1 + (0.25f * stacking))
-                    }, transmit: false);
+                    }, transmit: true);
                     // The 5 second buff sets the interval between pulses.
                     self.AddTimedBuff(ChaoticItemsMod.Buffs.PulseTurretTimer.Buff, 5);
                 }
