@@ -61,7 +61,7 @@ namespace ChaoticItemsMod.Tests
             var body = SpawnWith("VOIDPAULDRON", 2);
             (body.baseAttackSpeed, body.baseDamage, body.baseMaxHealth, body.baseRegen) = (1f, 2f, 3f, 4f);
             Step(body, 1);
-            Assert.Equal(10f * 0.75f * 0.75f - Time.fixedDeltaTime, Timers(body, Buff("Voidflux Recharge")).Single(), 4);
+            Assert.Equal(10f * 0.75f - Time.fixedDeltaTime, Timers(body, Buff("Voidflux Recharge")).Single(), 4);
 
             body.RecalculateStats();
             Assert.Equal(new[] { 1f, 2f, 3f, 4f }, new[] { body.baseAttackSpeed, body.baseDamage, body.baseMaxHealth, body.baseRegen }.OrderBy(stat => stat));

@@ -58,10 +58,10 @@ namespace ChaoticItemsMod.Items.Void
                 {
                     if (!self.HasBuff(VoidPauldronTimer.Buff))
                     {
-                        // Duration is 10 × 0.75^stacks seconds. One stack gives 7.5 s, two give
-                        // 5.625 s and four about 3.16 s. The value shrinks with each stack but
+                        // Duration is 10 × 0.75^(stacks - 1) seconds. One stack gives 10 s, two give
+                        // 7.5 s and four about 4.22 s. The value shrinks with each stack but
                         // never reaches zero.
-                        float buffdur = 10f * (float)Math.Pow(0.75, self.inventory.GetItemCount(Item));
+                        float buffdur = 10f * (float)Math.Pow(0.75, self.inventory.GetItemCount(Item) - 1);
                         self.AddTimedBuff(VoidPauldronTimer.Buff, buffdur);
                     }
                 }
