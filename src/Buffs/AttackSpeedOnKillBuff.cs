@@ -21,7 +21,7 @@ namespace ChaoticItemsMod.Buffs
             // never applies.
             Buff.canStack = true;
             Buff.buffColor = new Color(1.5f, 1.5f, 1.5f);
-            Buff.iconSprite = Resources.Load<Sprite>("RoR2/Base/Bandolier/texBandolierIcon.png");
+            Buff.iconSprite = UnityEngine.AddressableAssets.Addressables.LoadAssetAsync<Sprite>("RoR2/Base/Bandolier/texBandolierIcon.png").WaitForCompletion();
             Buff.isDebuff = false;
             Buff.eliteDef = null;
 

@@ -56,6 +56,7 @@ namespace ChaoticItemsMod.Items.NoTier
             LanguageAPI.Add("ITEM_SPENTLUNARREVIVE_NAME", ItemName);
             LanguageAPI.Add("ITEM_SPENTLUNARREVIVE_DESC", ItemDesc);
             LanguageAPI.Add("ITEM_SPENTLUNARREVIVE_PICKUP", ItemPickup);
+            LanguageAPI.Add("ITEM_SPENTLUNARREVIVE_LORE", ItemLore);
         }
     }
 }

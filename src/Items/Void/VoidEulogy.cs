@@ -30,7 +30,7 @@ namespace ChaoticItemsMod.Items.Void
             if (EulogyCount > 0)
             {
                 List<PickupIndex> voidDropList = new List<PickupIndex>();
-                if (pdef.itemIndex != ItemIndex.None)
+                if (pdef != null && pdef.itemIndex != ItemIndex.None)
                 {
                     if (pdef.itemTier == ItemTier.Tier1)
                     {
