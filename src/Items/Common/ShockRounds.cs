@@ -79,7 +79,7 @@ namespace ChaoticItemsMod.Items.Common
                                 // Pain priority. States that need a higher priority to be
                                 // interrupted keep running.
                                 ShockState shock = new ShockState();
-                                shock.shockDuration = (2.5f);
+                                shock.shockDuration = 2.5f;
                                 report.victim.body.GetComponent<EntityStateMachine>().SetInterruptState(shock, InterruptPriority.Pain);
                             }
                         }

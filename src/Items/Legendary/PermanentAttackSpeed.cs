@@ -17,18 +17,18 @@ namespace ChaoticItemsMod.Items.Legendary
         public ItemDef Item;
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_PERMANENTATTACKSPEED_NAME");
-            Item.nameToken = ("ITEM_PERMANENTATTACKSPEED_NAME");
-            Item.descriptionToken = ("ITEM_PERMANENTATTACKSPEED_DESC");
-            Item.pickupToken = ("ITEM_PERMANENTATTACKSPEED_PICKUP");
-            Item.loreToken = ("ITEM_PERMANENTATTACKSPEED_LORE");
+            Item.name = "ITEM_PERMANENTATTACKSPEED_NAME";
+            Item.nameToken = "ITEM_PERMANENTATTACKSPEED_NAME";
+            Item.descriptionToken = "ITEM_PERMANENTATTACKSPEED_DESC";
+            Item.pickupToken = "ITEM_PERMANENTATTACKSPEED_PICKUP";
+            Item.loreToken = "ITEM_PERMANENTATTACKSPEED_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             Item.hidden = false;

@@ -30,18 +30,18 @@ namespace ChaoticItemsMod.Items.Lunar
         public string ItemLore    = "rex's m1 is better at range than commando's due to not having falloff and an extremely predictable spread`";
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_DEFAULTER_NAME");
-            Item.nameToken = ("ITEM_DEFAULTER_NAME");
-            Item.descriptionToken = ("ITEM_DEFAULTER_DESC");
-            Item.pickupToken = ("ITEM_DEFAULTER_PICKUP");
-            Item.loreToken = ("ITEM_DEFAULTER_LORE");
+            Item.name = "ITEM_DEFAULTER_NAME";
+            Item.nameToken = "ITEM_DEFAULTER_NAME";
+            Item.descriptionToken = "ITEM_DEFAULTER_DESC";
+            Item.pickupToken = "ITEM_DEFAULTER_PICKUP";
+            Item.loreToken = "ITEM_DEFAULTER_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             Item.hidden = false;

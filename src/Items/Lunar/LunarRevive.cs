@@ -29,18 +29,18 @@ namespace ChaoticItemsMod.Items.Lunar
         public string ItemLore    = "there is no lore, what did you expect?";
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_LUNARREVIVE_NAME");
-            Item.nameToken = ("ITEM_LUNARREVIVE_NAME");
-            Item.descriptionToken = ("ITEM_LUNARREVIVE_DESC");
-            Item.pickupToken = ("ITEM_LUNARREVIVE_PICKUP");
-            Item.loreToken = ("ITEM_LUNARREVIVE_LORE");
+            Item.name = "ITEM_LUNARREVIVE_NAME";
+            Item.nameToken = "ITEM_LUNARREVIVE_NAME";
+            Item.descriptionToken = "ITEM_LUNARREVIVE_DESC";
+            Item.pickupToken = "ITEM_LUNARREVIVE_PICKUP";
+            Item.loreToken = "ITEM_LUNARREVIVE_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             Item.hidden = false;

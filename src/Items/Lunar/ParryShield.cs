@@ -41,18 +41,18 @@ namespace ChaoticItemsMod.Items.Lunar
         public static EquipmentDef Item;
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<EquipmentDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_ParryShield_NAME");
-            Item.nameToken = ("ITEM_ParryShield_NAME");
-            Item.descriptionToken = ("ITEM_ParryShield_DESC");
-            Item.pickupToken = ("ITEM_ParryShield_PICKUP");
-            Item.loreToken = ("ITEM_ParryShield_LORE");
+            Item.name = "ITEM_ParryShield_NAME";
+            Item.nameToken = "ITEM_ParryShield_NAME";
+            Item.descriptionToken = "ITEM_ParryShield_DESC";
+            Item.pickupToken = "ITEM_ParryShield_PICKUP";
+            Item.loreToken = "ITEM_ParryShield_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             // A 3 second cooldown between activations.

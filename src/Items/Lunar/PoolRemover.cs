@@ -23,18 +23,18 @@ namespace ChaoticItemsMod.Items.Lunar
         public string ItemLore    = "there is no lore, what did you expect?";
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_POOLREMOVER_NAME");
-            Item.nameToken = ("ITEM_POOLREMOVER_NAME");
-            Item.descriptionToken = ("ITEM_POOLREMOVER_DESC");
-            Item.pickupToken = ("ITEM_POOLREMOVER_PICKUP");
-            Item.loreToken = ("ITEM_POOLREMOVER_LORE");
+            Item.name = "ITEM_POOLREMOVER_NAME";
+            Item.nameToken = "ITEM_POOLREMOVER_NAME";
+            Item.descriptionToken = "ITEM_POOLREMOVER_DESC";
+            Item.pickupToken = "ITEM_POOLREMOVER_PICKUP";
+            Item.loreToken = "ITEM_POOLREMOVER_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             Item.hidden = false;

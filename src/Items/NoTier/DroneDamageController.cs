@@ -23,7 +23,7 @@ namespace ChaoticItemsMod.Items.NoTier
         public string ItemDesc = "ITEM_DRONEDAMAGECONTROLLER_DESC";
         public string ItemPickup = "ITEM_DRONEDAMAGECONTROLLER_PICKUP";
         public string ItemLore = "ITEM_DRONEDAMAGECONTROLLER_LORE";
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
         public float timer = 1;
         public List<CharacterBody> drones = new List<CharacterBody>();
 
@@ -32,7 +32,7 @@ namespace ChaoticItemsMod.Items.NoTier
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ItemName;
+            Item.name = ItemName;
             Item.nameToken = ItemName;
             Item.descriptionToken = ItemDesc;
             Item.pickupToken = ItemPickup;

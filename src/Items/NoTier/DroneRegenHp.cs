@@ -24,7 +24,7 @@ namespace ChaoticItemsMod.Items.NoTier
         public string ItemDesc = "ITEM_DRONEREGENHP_DESC";
         public string ItemPickup = "ITEM_DRONEREGENHP_PICKUP";
         public string ItemLore = "ITEM_DRONEREGENHP_LORE";
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
         public float timer = 1;
         public List<CharacterBody> drones = new List<CharacterBody>();
 
@@ -33,7 +33,7 @@ namespace ChaoticItemsMod.Items.NoTier
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ItemName;
+            Item.name = ItemName;
             Item.nameToken = ItemName;
             Item.descriptionToken = ItemDesc;
             Item.pickupToken = ItemPickup;

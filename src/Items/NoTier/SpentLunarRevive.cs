@@ -23,18 +23,18 @@ namespace ChaoticItemsMod.Items.NoTier
         public string ItemLore    = "no lore here lmao";
         public Sprite ItemSprite;
         public GameObject ItemModel;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
 
         public override void Init()
         {
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = ("ITEM_SPENTLUNARREVIVE_NAME");
-            Item.nameToken = ("ITEM_SPENTLUNARREVIVE_NAME");
-            Item.descriptionToken = ("ITEM_SPENTLUNARREVIVE_DESC");
-            Item.pickupToken = ("ITEM_SPENTLUNARREVIVE_PICKUP");
-            Item.loreToken = ("ITEM_SPENTLUNARREVIVE_LORE");
+            Item.name = "ITEM_SPENTLUNARREVIVE_NAME";
+            Item.nameToken = "ITEM_SPENTLUNARREVIVE_NAME";
+            Item.descriptionToken = "ITEM_SPENTLUNARREVIVE_DESC";
+            Item.pickupToken = "ITEM_SPENTLUNARREVIVE_PICKUP";
+            Item.loreToken = "ITEM_SPENTLUNARREVIVE_LORE";
             Item.pickupIconSprite = ItemSprite;
             Item.pickupModelPrefab = ItemModel;
             Item.hidden = false;

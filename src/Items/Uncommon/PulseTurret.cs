@@ -24,7 +24,7 @@ namespace ChaoticItemsMod.Items.Uncommon
         public string ItemPickup  = "Periodically emit shockwaves.";
         public string ItemLore    = "there is no lore, what did you expect?";
         public ItemDef Item;
-        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict((ItemDisplayRule[])null);
+        public ItemDisplayRuleDict ItemDisplay = new ItemDisplayRuleDict(null);
         public Sprite ItemSprite;
         public GameObject ItemModel;
         public float radius = 5f;
@@ -34,7 +34,7 @@ namespace ChaoticItemsMod.Items.Uncommon
             Item = ScriptableObject.CreateInstance<ItemDef>();
             ItemSprite = Resources.Load<Sprite>("Textures/MiscIcons/texMysteryIcon");
             ItemModel = Resources.Load<GameObject>("Prefabs/PickupModels/PickupMystery");
-            (Item as UnityEngine.Object).name = "ITEM_PULSETURRET_NAME";
+            Item.name = "ITEM_PULSETURRET_NAME";
             Item.nameToken = "ITEM_PULSETURRET_NAME";
             Item.descriptionToken = "ITEM_PULSETURRET_DESC";
             Item.pickupToken = "ITEM_PULSETURRET_PICKUP";
