@@ -31,8 +31,7 @@ namespace ChaoticItemsMod
         public static PickupIndex EulogyHook(On.RoR2.Items.RandomlyLunarUtils.orig_CheckForLunarReplacement orig, PickupIndex pindex, Xoroshiro128Plus rng)
         {
             int eulogyCount = Util.GetItemCountGlobal(DLC1Content.Items.RandomlyLunar.itemIndex, false, false);
-            PickupDef pdef;
-            pdef = PickupCatalog.GetPickupDef(pindex);
+            PickupDef pdef = PickupCatalog.GetPickupDef(pindex);
 
             // Unknown pickups go straight to the original logic.
             if (pdef == null) return orig(pindex, rng);

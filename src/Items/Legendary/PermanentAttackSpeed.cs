@@ -62,7 +62,7 @@ namespace ChaoticItemsMod.Items.Legendary
             {
                 // 0.025 for the first stack plus 0.01 for each extra stack. Three stacks add 0.045
                 // per kill. The value is added to baseAttackSpeed, so it lasts through stat recalculation.
-                attacker.baseAttackSpeed= attacker.baseAttackSpeed + (0.025f + (((attacker.inventory.GetItemCount(Item.itemIndex))-1) * 0.01f));
+                attacker.baseAttackSpeed += 0.025f + ((attacker.inventory.GetItemCount(Item.itemIndex) - 1) * 0.01f);
             }
         }
 

@@ -69,8 +69,7 @@ namespace ChaoticItemsMod.Items.Lunar
                 {                    
                     // The asset loads synchronously on every inventory change while the item is
                     // held, blocking until it is ready.
-                    UnityEngine.ResourceManagement.AsyncOperations.AsyncOperationHandle<RoR2.Skills.SkillDef> handle = UnityEngine.AddressableAssets.Addressables.LoadAssetAsync<RoR2.Skills.SkillDef>("RoR2/Base/Treebot/TreebotBodyFireSyringe.asset");
-                    SkillDef skill = handle.WaitForCompletion();
+                    SkillDef skill = Addressables.LoadAssetAsync<SkillDef>("RoR2/Base/Treebot/TreebotBodyFireSyringe.asset").WaitForCompletion();
                     // Replacement priority with the master object as the source. This assumes
                     // skillLocator.primary exists on any body holding the item.
                     self.skillLocator.primary.SetSkillOverride(self.masterObject, skill, GenericSkill.SkillOverridePriority.Replacement);

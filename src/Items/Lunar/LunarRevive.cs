@@ -70,23 +70,21 @@ namespace ChaoticItemsMod.Items.Lunar
                     // Shows a transform notification from this item to the spent item.
                     CharacterMasterNotificationQueue.PushItemTransformNotification(self, Item.itemIndex, Items.NoTier.SpentLunarRevive.Item.itemIndex, CharacterMasterNotificationQueue.TransformationType.Default);
                     Vector3 position = self.deathFootPosition;
-                    GameObject original;
                     if (self.killedByUnsafeArea)
                     {
                         // After a death in an unsafe area, a safe spot near the death position is
                         // searched for. If none is found, the death position is used.
                         Vector3? vector = TeleportHelper.FindSafeTeleportDestination(position, self.bodyPrefab.GetComponent<CharacterBody>(), RoR2Application.rng);
-                        position = ((vector != null) ? vector.GetValueOrDefault() : self.deathFootPosition);
+                        position = vector ?? self.deathFootPosition;
                     }
                     // Respawns facing a random yaw between 0 and 360 degrees.
                     self.Respawn(position, Quaternion.Euler(0f, UnityEngine.Random.Range(0f, 360f), 0f));
                     // Immunity lasts 3 seconds.
                     self.GetBody().AddTimedBuff(RoR2.RoR2Content.Buffs.Immune, 3);
-                    original = LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/HippoRezEffect");
+                    GameObject original = LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/HippoRezEffect");
                     if (self.bodyInstanceObject)
                     {
-                        EntityStateMachine[] components = self.bodyInstanceObject.GetComponents<EntityStateMachine>();
-                        foreach (EntityStateMachine entityStateMachine in components)
+                        foreach (EntityStateMachine entityStateMachine in self.bodyInstanceObject.GetComponents<EntityStateMachine>())
                         {
                             // The new body's state machines start in their main state instead of
                             // their usual initial states.

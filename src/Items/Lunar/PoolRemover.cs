@@ -45,11 +45,9 @@ namespace ChaoticItemsMod.Items.Lunar
                 ItemTag.InteractableRelated,
                 ItemTag.AIBlacklist
             };
-            ItemDef item = Item;
             // The tier set above is overwritten here, so the item registers as Lunar.
-            item.deprecatedTier = ItemTier.Lunar;
-            UnityEngine.ResourceManagement.AsyncOperations.AsyncOperationHandle<InteractableSpawnCard> handle = UnityEngine.AddressableAssets.Addressables.LoadAssetAsync<InteractableSpawnCard>("RoR2/Base/ShrineCleanse/iscShrineCleanse.asset");
-            InteractableSpawnCard cleanser = handle.WaitForCompletion();
+            Item.deprecatedTier = ItemTier.Lunar;
+            InteractableSpawnCard cleanser = Addressables.LoadAssetAsync<InteractableSpawnCard>("RoR2/Base/ShrineCleanse/iscShrineCleanse.asset").WaitForCompletion();
             // The card is built once and shared by every later re-add. Weight 1 with no stage
             // requirement.
             DirectorCard poolcard = new DirectorCard

@@ -64,7 +64,7 @@ namespace ChaoticItemsMod.Items.NoTier
             {
                 // Each stack adds 1.25, so three stacks add 3.75. The value is added rather than
                 // assigned, which keeps bonuses from other hooks.
-                args.damageMultAdd = args.damageMultAdd + (1.25f * itemcount);
+                args.damageMultAdd += 1.25f * itemcount;
             }
         }
 

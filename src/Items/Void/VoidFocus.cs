@@ -92,7 +92,7 @@ namespace ChaoticItemsMod.Items.Void
   
             if (count > 0)
             {
-                self.baseRadius = self.baseRadius = (self.baseRadius * (1.5f + (0.5f * (count - 1))));
+                self.baseRadius *= 1.5f + (0.5f * (count - 1));
                 // Color takes channels in the 0 to 1 range, so the 0 to 255 values are scaled to it.
                 self.radiusIndicator.material.color = new Color(155f / 255f, 155f / 255f, 1f, 25f / 255f);
             }
