@@ -58,13 +58,13 @@ namespace ChaoticItemsMod.Buffs
                 // While the buff is held, the four base stats are swapped among themselves on
                 // every recalculation. The values themselves move, so the layout keeps changing
                 // from one recalculation to the next.
-                List<float> hp_dmg_atkspd_regen = new List<float>()
+                List<float> baseStats = new List<float>()
                 {
                     player.baseAttackSpeed, player.baseDamage, player.baseMaxHealth, player.baseRegen
                 };
 
                 // Sorting by random keys gives a random order of the four values.
-                List<float> scrambled = hp_dmg_atkspd_regen.OrderBy(a => rng.Next()).ToList();
+                List<float> scrambled = baseStats.OrderBy(a => rng.Next()).ToList();
 
                 player.baseAttackSpeed = scrambled[0];
                 player.baseDamage = scrambled[1];

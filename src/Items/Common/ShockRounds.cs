@@ -66,13 +66,13 @@ namespace ChaoticItemsMod.Items.Common
                     if (report.attackerBody.master.minionOwnership && report.attackerBody.master.minionOwnership.ownerMaster)
                     {
                         CharacterMaster owner = report.attackerBody.master.minionOwnership.ownerMaster;
-                        Inventory stats = owner.inventory;
+                        Inventory inventory = owner.inventory;
                         // The chance is 5 percent per stack, so 1 item gives 5% and 4 items give
                         // 20%. The roll uses the owner's luck, not the minion's.
-                        int ShockStats = stats.GetItemCount(ShockRounds.Item) * 5;
-                        if (ShockStats > 0)
+                        int ShockPercent = inventory.GetItemCount(ShockRounds.Item) * 5;
+                        if (ShockPercent > 0)
                         {
-                            if (Util.CheckRoll(ShockStats, owner))
+                            if (Util.CheckRoll(ShockPercent, owner))
                             {
                                 Debug.Log("this ran");
                                 // The stun forces the victim's state machine into ShockState at

@@ -64,8 +64,8 @@ namespace ChaoticItemsMod.Items.Lunar
             if (self.inventory)
             {
                 // Zero stacks leaves the primary untouched.
-                int len = self.inventory.GetItemCount(Item);
-                if (len > 0)
+                int itemCount = self.inventory.GetItemCount(Item);
+                if (itemCount > 0)
                 {                    
                     // The asset loads synchronously on every inventory change while the item is
                     // held, blocking until it is ready.

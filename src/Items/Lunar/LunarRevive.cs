@@ -74,14 +74,14 @@ namespace ChaoticItemsMod.Items.Lunar
                     {
                         // After a death in an unsafe area, a safe spot near the death position is
                         // searched for. If none is found, the death position is used.
-                        Vector3? vector = TeleportHelper.FindSafeTeleportDestination(position, self.bodyPrefab.GetComponent<CharacterBody>(), RoR2Application.rng);
-                        position = vector ?? self.deathFootPosition;
+                        Vector3? safePosition = TeleportHelper.FindSafeTeleportDestination(position, self.bodyPrefab.GetComponent<CharacterBody>(), RoR2Application.rng);
+                        position = safePosition ?? self.deathFootPosition;
                     }
                     // Respawns facing a random yaw between 0 and 360 degrees.
                     self.Respawn(position, Quaternion.Euler(0f, UnityEngine.Random.Range(0f, 360f), 0f));
                     // Immunity lasts 3 seconds.
                     self.GetBody().AddTimedBuff(RoR2.RoR2Content.Buffs.Immune, 3);
-                    GameObject original = LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/HippoRezEffect");
+                    GameObject effectPrefab = LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/HippoRezEffect");
                     if (self.bodyInstanceObject)
                     {
                         foreach (EntityStateMachine entityStateMachine in self.bodyInstanceObject.GetComponents<EntityStateMachine>())
@@ -91,9 +91,9 @@ namespace ChaoticItemsMod.Items.Lunar
                             entityStateMachine.initialStateType = entityStateMachine.mainStateType;
                         }
                         // The effect only spawns if its prefab loaded and a body instance exists.
-                        if (original)
+                        if (effectPrefab)
                         {
-                            EffectManager.SpawnEffect(original, new EffectData
+                            EffectManager.SpawnEffect(effectPrefab, new EffectData
                             {
                                 origin = position,
                                 rotation = self.bodyInstanceObject.transform.rotation

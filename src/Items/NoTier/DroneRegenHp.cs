@@ -69,10 +69,10 @@ namespace ChaoticItemsMod.Items.NoTier
                 {
                     // 1.5% for the first stack plus 1% for each extra stack. Three stacks give
                     // 0.015 + 0.02 = 0.035, which is 3.5%.
-                    float num = 0.015f + 0.01f * (self.inventory.GetItemCount(Item.itemIndex) - 1);
+                    float healFraction = 0.015f + 0.01f * (self.inventory.GetItemCount(Item.itemIndex) - 1);
                     // The amount is a share of fullCombinedHealth, so it scales with the body's
                     // total pool rather than current health.
-                    self.healthComponent.Heal(self.healthComponent.fullCombinedHealth * num, default(ProcChainMask), true);
+                    self.healthComponent.Heal(self.healthComponent.fullCombinedHealth * healFraction, default(ProcChainMask), true);
                     // A one second buff capped at one stack means healing happens at most about
                     // once per second.
                     self.AddTimedBuff(ChaoticItemsMod.Buffs.DroneRegenTimer.Buff, 1, 1);

@@ -63,8 +63,8 @@ namespace ChaoticItemsMod.Items.Void
             int itemcount = Util.GetItemCountGlobal(Item.itemIndex, true, true);
             if (TeleporterInteraction.instance)
             {
-                int orignb = TeleporterInteraction.instance.bossGroup.bonusRewardCount;
-                TeleporterInteraction.instance.shrineBonusStacks = itemcount + orignb;
+                int bonusRewardCount = TeleporterInteraction.instance.bossGroup.bonusRewardCount;
+                TeleporterInteraction.instance.shrineBonusStacks = itemcount + bonusRewardCount;
             }
             orig.Invoke(self);
         }
@@ -77,8 +77,8 @@ namespace ChaoticItemsMod.Items.Void
             int itemcount = Util.GetItemCountGlobal(Item.itemIndex, true, true);
             if (TeleporterInteraction.instance)
             {
-                int orignb = TeleporterInteraction.instance.bossGroup.bonusRewardCount;
-                TeleporterInteraction.instance.shrineBonusStacks = itemcount + orignb;
+                int bonusRewardCount = TeleporterInteraction.instance.bossGroup.bonusRewardCount;
+                TeleporterInteraction.instance.shrineBonusStacks = itemcount + bonusRewardCount;
             }
             orig.Invoke(self);
         }
