@@ -81,7 +81,7 @@ namespace RoR2
         public int GetItemCount(ItemDef itemDef) => GetItemCount(itemDef.itemIndex);
 
         /// <summary>Gaining a void item turns every stack of the items it corrupts into it.</summary>
-        public void GiveItem(ItemIndex itemIndex, int count = 1)
+        public void GiveItem(ItemIndex itemIndex, int count)
         {
             if (count <= 0) return;
             itemStacks[itemIndex] = GetItemCount(itemIndex) + count;
@@ -93,7 +93,7 @@ namespace RoR2
             onInventoryChanged?.Invoke();
         }
 
-        public void GiveItem(ItemDef itemDef, int count = 1) => GiveItem(itemDef.itemIndex, count);
+        public void GiveItem(ItemDef itemDef, int count) => GiveItem(itemDef.itemIndex, count);
 
         public void RemoveItem(ItemIndex itemIndex, int count)
         {

@@ -42,7 +42,7 @@ namespace ChaoticItemsMod.Tests
             {
                 var inventory = Spawn().inventory;
                 foreach (var item in corrupted) inventory.GiveItem(item, 2);
-                inventory.GiveItem(voidItem);
+                inventory.GiveItem(voidItem, 1);
                 Assert.Equal(1 + 2 * corrupted.Length, inventory.GetItemCount(voidItem));
                 Assert.All(corrupted, item => Assert.Equal(0, inventory.GetItemCount(item)));
             }
